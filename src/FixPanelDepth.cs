@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class FixPanelDepth : MonoBehaviour {
+
+	/// <summary>
+	/// Runs in edit mode too, so the component removes itself on start, leaving the object.
+	/// </summary>
+	void Start () {
+        DestroyImmediate(this);
+	}
+
+}

@@ -49,6 +49,15 @@ public class DebugHUD : MonoBehaviour
         _output.text = string.Empty;
 
     }
+
+    // Shows the latest text of each category, a line each.
+    void Update()
+    {
+        string text = string.Empty;
+        foreach (DictionaryEntry entry in _debugCategories)
+            text += entry.Key + ": " + entry.Value + "\n";
+        _output.text = text;
+    }
     
     // Log a string in the default debug category.
     public static void Log(string text)

@@ -13,4 +13,19 @@ public class HUDFPS : MonoBehaviour
         // The first interval runs for the full updateInterval.
         timeleft = updateInterval;
     }
+
+    void Update()
+    {
+        timeleft -= Time.unscaledDeltaTime;
+        accum += 1.0f / Time.unscaledDeltaTime;
+        ++frames;
+
+        if (timeleft <= 0.0f)
+        {
+            DebugHUD.Log("fps", "FPS " + (accum / frames).ToString("F1"));
+            timeleft = updateInterval;
+            accum = 0;
+            frames = 0;
+        }
+    }
 }

@@ -94,6 +94,10 @@ public class KTCamera : MonoBehaviour {
 		if(state == Constants.CameraState.kCameraRotating){
 			ChangeCameraAngles();
 		}
+		CheckForRagdollMovement();
+		if(rotateEndCamera){
+			CheckForPreDefinedRotation();
+		}
 	}
 	
 	#endregion

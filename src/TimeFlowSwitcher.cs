@@ -11,8 +11,9 @@ public class TimeFlowSwitcher : MonoBehaviour
       
         button.onClick.AddListener (delegate() 
         {
-            
-
+            bool state = !timeSwitch.enabled;
+            timeSwitch.enabled = state;
+            label.text = "Time flow: " + ((state) ? "ON" : "OFF");
         });
 	}
 }

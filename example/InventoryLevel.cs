@@ -1,0 +1,3 @@
+public static class InventoryLevel {
+	public static void Build() {}
+}

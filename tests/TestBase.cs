@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class TestBase {
+	protected TestBase() {
+		Engine.Reset();
+	}
+
+	protected static T Make<T>(string name, Transform parent = null) where T : Component {
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		return go.AddComponent<T>();
+	}
+
+	protected static void Frames(float seconds) {
+		for (float t = 0; t < seconds; t += 1f / 60) Engine.RunFrame(1f / 60);
+	}
+}

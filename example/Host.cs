@@ -42,6 +42,7 @@ public static class Host {
 		UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
 		if (button != null) button.onClick.Invoke();
 		else go.SendMessage("OnClick");
+		Engine.RunFrame(1f / 60);
 		return "clicked " + name;
 	}
 
@@ -51,6 +52,7 @@ public static class Host {
 
 	public static string Load(string level) {
 		try { Application.LoadLevel(level); } catch (System.Collections.Generic.KeyNotFoundException) { return "error: no level " + level; }
+		Engine.RunFrame(1f / 60);
 		return "loaded " + level;
 	}
 
@@ -81,7 +83,7 @@ public static class Host {
 		if (game != null) {
 			KTPlayer player = game.player;
 			s.Append("player " + player.State + " at " + player.transform.position + ", health " + game.Health + "\n");
-			foreach (Enemy enemy in game.enemyGenerator.Enemies) {
+			foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType<Enemy>()) {
 				float distance = Vector3.Distance(enemy.transform.position, player.transform.position);
 				if (distance < 30) s.Append("enemy " + enemy.name + " " + enemy.State + " " + distance.ToString("F1") + " m away\n");
 			}

@@ -212,7 +212,7 @@ public class StandInTests : TestBase {
 		Assert.Same(sword, got.baseItem);
 		Assert.InRange(got.itemLevel, 5, 7);
 		Assert.Equal(1, eq.transform.GetChild(0).childCount);
-		Assert.Contains("Can't resolve the item ID of 99", log.ToString());
+		Assert.Contains("Warning: Can't resolve the item ID of 99", log.ToString());
 		Assert.Null(eq.GetComponent<EquipItems>());
 	}
 

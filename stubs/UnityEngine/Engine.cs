@@ -34,6 +34,7 @@ namespace UnityEngine {
 			inFrame = true;
 			try {
 				SyncAll();
+				Flush();
 				foreach (MonoBehaviour m in Scripts())
 					if (m.live && !m.started) { m.started = true; m.Call("Start"); }
 				if (Time.deltaTime > 0) {
@@ -44,8 +45,7 @@ namespace UnityEngine {
 				RunRoutines();
 				RunInvokes();
 				Each("LateUpdate");
-				foreach (var d in doomed.ToArray())
-					if (d.at <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
+				Flush();
 			} finally {
 				inFrame = false;
 			}
@@ -146,6 +146,11 @@ namespace UnityEngine {
 				else invokes.Remove(i);
 				if (i.owner) i.owner.Call(i.methodName);
 			}
+		}
+
+		private static void Flush() {
+			foreach (var d in doomed.ToArray())
+				if (d.at <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
 		}
 
 		internal static void ScheduleDestroy(Object obj, float delay) { doomed.Add((obj, Time.time + delay)); }

@@ -30,7 +30,6 @@ namespace UnityEngine {
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += seconds;
 			inFrame = true;
 			try {
 				SyncAll();
@@ -63,7 +62,7 @@ namespace UnityEngine {
 			pendingLevel = null;
 			inFrame = building = false;
 			Time.frameCount = 0;
-			Time.deltaTime = Time.time = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
+			Time.deltaTime = Time.time = Time.unscaledDeltaTime = 0;
 			Time.timeScale = 1;
 			Application.platform = RuntimePlatform.WindowsPlayer;
 			Application.loadedLevelName = null;
@@ -239,7 +238,6 @@ namespace UnityEngine {
 		public static float time { get; internal set; }
 		public static float timeScale { get; set; } = 1;
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 	}
 

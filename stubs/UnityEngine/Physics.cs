@@ -26,7 +26,6 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public float drag;
-		public bool isKinematic;
 
 		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
 	}
@@ -97,10 +96,8 @@ namespace UnityEngine {
 			foreach (GameObject go in Engine.Live()) {
 				Rigidbody body = go.GetComponent<Rigidbody>();
 				if (body == null || !go.activeInHierarchy) continue;
-				if (!body.isKinematic) {
-					body.velocity *= Mathf.Clamp01(1 - body.drag * deltaTime);
-					go.transform.position += body.velocity * deltaTime;
-				}
+				body.velocity *= Mathf.Clamp01(1 - body.drag * deltaTime);
+				go.transform.position += body.velocity * deltaTime;
 				Collider own = go.GetComponent<Collider>();
 				if (own == null || !own.Live) continue;
 				foreach (Collider other in all)

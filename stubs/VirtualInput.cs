@@ -17,4 +17,8 @@ public static class VirtualInput {
 	public static void SetButton(Button button, bool pressed) {
 		buttons[(int)button] = pressed;
 	}
+
+	public static bool GetButton(Button button) {
+		return buttons[(int)button];
+	}
 }

@@ -220,4 +220,20 @@ public class GameTests : TestBase {
 		Assert.Equal(videos + 1, AdManager.rewardedVideoRequests);
 		Assert.Equal(0, Controller.GetPoints());
 	}
+
+	[Fact]
+	public void AnEarlierAdventureAddsItsBonusButKeepsTheLevel() {
+		Controller.CompleteAdventure(3);
+		Controller.CompleteAdventure(1);
+		Assert.Equal(4, Controller.GetLevel());
+		Assert.Equal(250, Controller.GetPoints());
+	}
+
+	[Fact]
+	public void HostAnswersBadCommandsWithAnErrorAndReadsOn() {
+		Assert.StartsWith("error", Host.Run("jump"));
+		Assert.StartsWith("error", Host.Run("wait soon"));
+		Assert.StartsWith("error", Host.Run("click Nothing"));
+		Assert.Equal("clicked Family", Host.Run("click Family"));
+	}
 }

@@ -16,6 +16,6 @@ public abstract class TestBase {
 	}
 
 	protected static void Frames(float seconds) {
-		for (float t = 0; t < seconds; t += 1f / 60) Engine.RunFrame(1f / 60);
+		Host.Wait(seconds);
 	}
 }

@@ -65,7 +65,7 @@ public static class GameLevel {
 
 	private static KTPlayer Player() {
 		GameObject go = Host.Go("Player", null, 0, 0.45f, 0);
-		go.AddComponent<Rigidbody>().drag = 6;
+		go.AddComponent<Rigidbody>();
 		go.AddComponent<BoxCollider>().size = new Vector3(1, 1, 2);
 		KTPlayer player = go.AddComponent<KTPlayer>();
 		player.xDownLimit = player.zDownLimit = -190;

@@ -13,6 +13,7 @@ public static class Host {
 		Engine.RegisterLevel("Game", GameLevel.Build);
 		Engine.RegisterLevel("Inventory", InventoryLevel.Build);
 		Application.LoadLevel("Menu");
+		Engine.RunFrame(1f / 60);
 	}
 
 	public static string Run(string line) {
@@ -30,6 +31,9 @@ public static class Host {
 			case "stick":
 				if (words.Length != 3 || !Number(words[1], out x) || !Number(words[2], out y)) return "error: stick X Y";
 				return Stick(x, y);
+			case "drag":
+				if (words.Length != 2 || !Number(words[1], out x)) return "error: drag X";
+				return Drag(x);
 		}
 		return "error: unknown command " + words[0];
 	}
@@ -69,12 +73,33 @@ public static class Host {
 		return "stick held at " + x + " " + y;
 	}
 
+	//--------Holds the left mouse button with "Mouse X" at x, or on a phone one touch moving x pixels a frame; 0 lets go
+	public static string Drag(float x) {
+		Input.mouseButtons[0] = x != 0 && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer;
+		Input.axes["Mouse X"] = Input.mouseButtons[0] ? x : 0;
+		Input.touches.Clear();
+		if (x != 0 && !Input.mouseButtons[0]) Input.touches.Add(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(x, 0) });
+		return x == 0 ? "drag released" : "dragging " + x;
+	}
+
+	private static string Playing(Animation animation) {
+		foreach (AnimationState state in animation)
+			if (animation.IsPlaying(state.name)) return state.name;
+		return "nothing";
+	}
+
 	public static string Show() {
 		StringBuilder s = new StringBuilder("level " + Application.loadedLevelName + "\n");
 		GameObject ui = GameObject.Find("UI");
 		if (ui != null)
 			foreach (Transform screen in ui.transform)
-				if (screen.gameObject.activeSelf) s.Append("screen " + screen.name + "\n");
+				if (screen.gameObject.activeSelf) {
+					s.Append("screen " + screen.name + "\n");
+					foreach (Animation animation in screen.GetComponentsInChildren<Animation>())
+						s.Append("animation " + animation.name + ": " + Playing(animation) + "\n");
+					foreach (UISprite sprite in screen.GetComponentsInChildren<UISprite>())
+						s.Append("sprite " + sprite.name + ": " + sprite.spriteName + "\n");
+				}
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (label.text != "") s.Append("label " + label.name + ": " + label.text + "\n");
 		foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
@@ -82,12 +107,21 @@ public static class Host {
 		GameController game = GameController.SharedController();
 		if (game != null) {
 			KTPlayer player = game.player;
-			s.Append("player " + player.State + " at " + player.transform.position + ", health " + game.Health + "\n");
+			s.Append("player " + player.State + " (" + Playing(player.model.GetComponent<Animation>()) + ") at " + player.transform.position + ", health " + game.Health + "\n");
+			foreach (FamilyMember member in player.familyMembers) s.Append("family " + member.name + " " + member.State + "\n");
 			foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType<Enemy>()) {
 				float distance = Vector3.Distance(enemy.transform.position, player.transform.position);
 				if (distance < 30) s.Append("enemy " + enemy.name + " " + enemy.State + " " + distance.ToString("F1") + " m away\n");
 			}
 		}
+		TOD_Sky sky = UnityEngine.Object.FindObjectOfType<TOD_Sky>();
+		if (sky != null) s.Append("sky time " + sky.Cycle.DateTime.ToString("HH:mm") + "\n");
+		if (Camera.main != null) s.Append("camera at " + Camera.main.transform.localPosition + ", angles " + Camera.main.transform.localEulerAngles + "\n");
+		foreach (UIStorageSlot slot in UnityEngine.Object.FindObjectsOfType<UIStorageSlot>()) {
+			InvGameItem item = slot.storage.GetItem(slot.slot);
+			s.Append("slot " + slot.name + ": " + (item != null ? item.baseItem.name : "empty") + "\n");
+		}
+		if (UIItemSlot.mDraggedItem != null) s.Append("held " + UIItemSlot.mDraggedItem.baseItem.name + "\n");
 		foreach (InvEquipment equipment in UnityEngine.Object.FindObjectsOfType<InvEquipment>())
 			foreach (InvBaseItem.Slot slot in Enum.GetValues(typeof(InvBaseItem.Slot)))
 				if (equipment.GetItem(slot) != null) s.Append("equipped " + slot + ": " + equipment.GetItem(slot).baseItem.name + "\n");

@@ -31,10 +31,11 @@ public static class MenuLevel {
 		Host.Label("PopupMessage", menu.upgradesPopup.transform, "Not enough points!");
 		menu.battlesMenu = Screen("BattlesMenu", ui, handler, "BattlesBack", "BattlesBackClicked");
 		for (int i = 1; i <= 6; i++) Host.Button("Battle" + i, menu.battlesMenu.transform, handler, "Battle" + i + "Clicked");
-		menu.battlesMenu.SetActive(true);
 		menu.adventuresMenu = Screen("AdventuresMenu", ui, handler, "AdventuresBack", "AdventuresBackClicked");
 		for (int i = 1; i <= Controller.GetAdventuresCount(); i++) Host.Button("LevelButton_" + i, menu.adventuresMenu.transform, handler, "LevelButtonClicked");
-		menu.adventuresMenu.SetActive(true);
+		Activate(Host.Go("Battles", main), menu.battlesMenu, true);
+		Activate(Host.Go("Adventures", main), menu.adventuresMenu, true);
+		Activate(upgrades.GetChild(0).gameObject, menu.upgradesMenu, false);
 
 		menu.bossMenu = Screen("BossMenu", ui, handler, "BossBack", "BossBackPressed");
 		BossScript boss = menu.bossMenu.AddComponent<BossScript>();
@@ -69,6 +70,13 @@ public static class MenuLevel {
 		for (int i = 0; i < buttons.Length; i += 2) Host.Button(buttons[i], screen.transform, handler, buttons[i + 1]);
 		screen.SetActive(false);
 		return screen;
+	}
+
+	//--------Makes a button open or close its target, as NGUI's UIButtonActivate
+	private static void Activate(GameObject button, GameObject target, bool state) {
+		UIButtonActivate activate = button.AddComponent<UIButtonActivate>();
+		activate.target = target;
+		activate.state = state;
 	}
 
 	private static Animation Boss(string name, GameObject screen) {

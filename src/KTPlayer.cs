@@ -114,6 +114,8 @@ public class KTPlayer : MonoBehaviour
 		
 		CheckForEnemies();
 		
+		CheckLimits();
+		
 		Look();
 		
 		RotateOnSlope();
@@ -350,8 +352,10 @@ public class KTPlayer : MonoBehaviour
 	}
 	
 	private void IncreaseDrag(){
+		myRigidBody.drag = 10f;
 	}
 	private void DecreaseDrag(){
+		myRigidBody.drag = 0f;
 	}
 	
 	//-----------Rotate the model over slopes

@@ -25,8 +25,13 @@ public class GameTests : TestBase {
 			Play("click " + screen + "Back");
 			Assert.False(Shown(screen + "Menu"));
 		}
-		Play("click BattlesBack", "click AdventuresBack");
 		Assert.False(Shown("BattlesMenu") || Shown("AdventuresMenu"));
+		Play("click Battles", "click Adventures");
+		Assert.True(Shown("BattlesMenu") && Shown("AdventuresMenu"));
+		Play("click BattlesBack", "click AdventuresBack", "click Upgrades");
+		Assert.False(Shown("BattlesMenu") || Shown("AdventuresMenu"));
+		Play("click UpgradesBack");
+		Assert.False(Shown("UpgradesMenu"));
 	}
 
 	[Fact]
@@ -56,7 +61,7 @@ public class GameTests : TestBase {
 	public void UpgradesBackStepsQuality() {
 		Play("click Upgrades", "click UpgradesBack");
 		Assert.Equal("Quality: MEDIUM", Text("QualityLabel"));
-		Play("click UpgradesBack");
+		Play("click Upgrades", "click UpgradesBack");
 		Assert.Equal("Quality: LOW", Text("QualityLabel"));
 		Assert.Equal(0, QualitySettings.GetQualityLevel());
 	}
@@ -93,6 +98,15 @@ public class GameTests : TestBase {
 		Assert.InRange(Player.transform.eulerAngles.y, 1, 90);
 		Play("stick 0 0", "wait 0.1");
 		Assert.True(Player.State == S.kPlayerIdle && Anim("idle"));
+		Play("wait 0.9");
+		Vector3 halted = Player.transform.position;
+		Play("wait 0.5");
+		Assert.True(Near(halted, Player.transform.position));
+		Player.xDownLimit = halted.x - 1; Player.xUpLimit = halted.x + 1;
+		Player.zDownLimit = halted.z - 1; Player.zUpLimit = halted.z + 1;
+		Play("stick 0 1", "wait 1");
+		Vector3 moved = Player.transform.position - halted;
+		Assert.Equal(1, System.Math.Max(Mathf.Abs(moved.x), Mathf.Abs(moved.z)), 3);
 	}
 
 	[Fact]
@@ -144,9 +158,9 @@ public class GameTests : TestBase {
 
 	[Fact]
 	public void AdventureStartsOnPlayAndCompletesWithItsKills() {
-		Play("click LevelButton_12");
+		Play("click Adventures", "click LevelButton_12");
 		Assert.Equal("Master Hunter", Text("Heading"));
-		Play("load Menu", "click LevelButton_1");
+		Play("load Menu", "click Adventures", "click LevelButton_1");
 		Assert.Equal("Hungry Pups", Text("Heading"));
 		Assert.False(Shown("Home"));
 		Play("wait 8");
@@ -199,16 +213,12 @@ public class GameTests : TestBase {
 		Play("click WildPlay", "wait 7", "click Camera", "wait 2.5");
 		Transform camera = Camera.main.transform;
 		Assert.True(Near(new Vector3(0, 12, -2), camera.localPosition));
-		Input.mouseButtons[0] = true;
-		Input.axes["Mouse X"] = 5;
-		Play("wait 0.3");
+		Play("drag 5", "wait 0.3");
 		Assert.False(Near(new Vector3(0, 12, -2), camera.localPosition));
-		Input.mouseButtons[0] = false;
-		Play("wait 2");
+		Play("drag 0", "wait 2");
 		Assert.True(Near(new Vector3(0, 12, -2), camera.localPosition));
 		Application.platform = RuntimePlatform.Android;
-		Input.touches.Add(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(30, 0) });
-		Play("wait 0.3");
+		Play("drag 30", "wait 0.3");
 		Assert.False(Near(new Vector3(0, 12, -2), camera.localPosition));
 	}
 

@@ -75,10 +75,11 @@ public static class Host {
 
 	//--------Holds the left mouse button with "Mouse X" at x, or on a phone one touch moving x pixels a frame; 0 lets go
 	public static string Drag(float x) {
-		Input.mouseButtons[0] = x != 0 && Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer;
-		Input.axes["Mouse X"] = Input.mouseButtons[0] ? x : 0;
+		bool phone = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+		Input.mouseButtons[0] = x != 0 && !phone;
+		Input.axes["Mouse X"] = phone ? 0 : x;
 		Input.touches.Clear();
-		if (x != 0 && !Input.mouseButtons[0]) Input.touches.Add(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(x, 0) });
+		if (x != 0 && phone) Input.touches.Add(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(x, 0) });
 		return x == 0 ? "drag released" : "dragging " + x;
 	}
 

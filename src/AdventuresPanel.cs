@@ -63,7 +63,7 @@ public class AdventuresPanel : MonoBehaviour
             
             for (int i = 0; i < stars.Length; i++) 
             {
-                string starName = stars[i].spriteName;
+                string starName = stars[i].spriteName.Replace ("_Background", "");
                 
                 // Stars past the earned count get the "_Background" sprite. For example, with 3
                 // stars and totalStars = 2, only stars[2] is switched.

@@ -80,6 +80,7 @@ public class KTPlayer : MonoBehaviour
 		rotationTargetEnemy = null;
 		IncreaseDrag();
 		
+		groundedModelYPos = model.transform.localPosition.y;
 		SetGroundedPos();
 		
 		//-------------Check for level and change player scale
@@ -99,7 +100,6 @@ public class KTPlayer : MonoBehaviour
 		if(damageValue > 200) damageValue = 200;
 		
 		collider = GetComponent<Collider>();
-		groundedModelYPos = model.transform.localPosition.y;
 	}
 	
 	void OnDestroy()

@@ -7,7 +7,7 @@ public class TimeSwitcher : MonoBehaviour {
     /// times and names are paired by index and must keep the same length.
     /// </summary>
     int[]    times = new int[] {0,6,12,18};
-    string[] names = new string[] {"night", "sunset", "noon", "dusk"};
+    string[] names = new string[] {"night", "sunrise", "noon", "dusk"};
 
     /// <summary>
     /// Starting at the last index makes the first click wrap to 0.

@@ -73,6 +73,8 @@ public class StandInTests : TestBase {
 		Assert.True(f.homeButton.gameObject.activeSelf && f.restartButton.gameObject.activeSelf && f.stars[2].gameObject.activeSelf);
 		Assert.False(f.headingLabel.gameObject.activeSelf || f.playButton.gameObject.activeSelf);
 		Assert.Equal(new[] { "star", "star", "star_Background" }, Array.ConvertAll(f.stars, x => x.spriteName));
+		f.Init(Constants.AdventuresPanelType.kAdventuresPanelCompleted, "T", "H", "D", 3);
+		Assert.Equal(new[] { "star", "star", "star" }, Array.ConvertAll(f.stars, x => x.spriteName));
 
 		// Completed leaves Play as it was, shown or hidden.
 		Assert.True(Panel(Constants.AdventuresPanelType.kAdventuresPanelCompleted, true).playButton.gameObject.activeSelf);
@@ -113,7 +115,7 @@ public class StandInTests : TestBase {
 		(Button b, Text l) = Switch<TimeSwitcher>();
 		TOD_Sky sky = Make<TOD_Sky>("sky");
 		Frames(0.02f);
-		foreach (var (h, n) in new[] { (0, "night"), (6, "sunset"), (12, "noon"), (18, "dusk"), (0, "night") }) {
+		foreach (var (h, n) in new[] { (0, "night"), (6, "sunrise"), (12, "noon"), (18, "dusk"), (0, "night") }) {
 			b.onClick.Invoke();
 			Assert.Equal(h, sky.Cycle.DateTime.Hour);
 			Assert.Equal(n, l.text);

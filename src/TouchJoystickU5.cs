@@ -19,7 +19,7 @@ public class TouchJoystickU5 : MonoBehaviour
     
     private int      touchID;
     
-    private Vector3  thumbStartPoisition;
+    private Vector3  thumbStartPosition;
     
     void Start ()
     {
@@ -33,7 +33,7 @@ public class TouchJoystickU5 : MonoBehaviour
         radius     = size.x /  2;
 
         // The thumb's resting world position is the centre of travel.
-        thumbStartPoisition = thumb.transform.position;
+        thumbStartPosition = thumb.transform.position;
     }
     
     void Update ()
@@ -42,7 +42,7 @@ public class TouchJoystickU5 : MonoBehaviour
         {
             // calculate thumb position relative 
             
-            Vector3 localThumbPos = CalculateThumbPosition(Input.mousePosition, thumbStartPoisition, radius);
+            Vector3 localThumbPos = CalculateThumbPosition(Input.mousePosition, thumbStartPosition, radius);
             
             thumb.transform.position = localThumbPos;                     
           
@@ -53,12 +53,12 @@ public class TouchJoystickU5 : MonoBehaviour
         }
     }
 
-    Vector3  CalculateThumbPosition (Vector3 inputPoisition, Vector3 centerPoint, float localRadius)
+    Vector3  CalculateThumbPosition (Vector3 inputPosition, Vector3 centerPoint, float localRadius)
     {
         //actual distance
 				var actualPos = new Vector3(
-					inputPoisition.x - centerPoint.x,
-					inputPoisition.y - centerPoint.y);
+					inputPosition.x - centerPoint.x,
+					inputPosition.y - centerPoint.y);
 
         // axis is not clamped. With radius 100, a pointer 150 px to the right gives axis.x 1.5,
         // while the thumb itself stops at 100.
@@ -79,7 +79,7 @@ public class TouchJoystickU5 : MonoBehaviour
             return constraintThumbPos;
         }
         // Inside the radius the thumb sits exactly at the pointer.
-        return inputPoisition;
+        return inputPosition;
     }
     
     public	void	OnThumbPress ()
@@ -96,7 +96,7 @@ public class TouchJoystickU5 : MonoBehaviour
     {
         thumbDrag = false; 
            
-        thumb.transform.position = thumbStartPoisition;
+        thumb.transform.position = thumbStartPosition;
         //immediatly reset
         axis = Vector2.zero;
 

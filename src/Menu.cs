@@ -84,7 +84,7 @@ public class Menu : MonoBehaviour {
 		UpdateUpgradeLabels();
 	}
 	
-	public void UpgradeStength() {
+	public void UpgradeStrength() {
 		Upgraded(Controller.UpgradeStrength());
 	}
 	

@@ -65,7 +65,7 @@ public class MenuClickHandler : MonoBehaviour {
 	
 	public void StrengthUpgradeClicked()
 	{
-		menu.UpgradeStength();
+		menu.UpgradeStrength();
 	}
 	
 	public void SpeedUpgradeClicked()

@@ -43,7 +43,7 @@ public class BossScript : MonoBehaviour {
         bool isSeaLionUnlocked = Controller.IsSeaLionBossUnlocked();
         bool isOrcaUnlocked = Controller.IsOrcaBossUnlocked();
         
-        if (isFoxUnlocked) { foxAnimation.Play (foxDeathAnim); ; }
+        if (isFoxUnlocked) { foxAnimation.Play (foxDeathAnim); }
         else { foxAnimation.Play (foxIdleAnim); }
     
         if (isMooseUnlocked) { mooseAnimation.Play (mooseDeathAnim); }

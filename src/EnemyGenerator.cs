@@ -34,7 +34,7 @@ public class EnemyGenerator : MonoBehaviour {
 			float distance = Random.Range(minDistance, maxDistance);
 			Vector3 position = player.position + new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle)) * distance;
 			Quaternion rotation = Quaternion.Euler(0, Random.Range(0f, 360f), 0);
-			GameObject enemy = (GameObject)Instantiate(prefab, position, rotation);
+			GameObject enemy = Instantiate(prefab, position, rotation);
 			placed.Add(enemy.GetComponent<Enemy>());
 		}
 	}

@@ -497,8 +497,7 @@ public class KTPlayer : MonoBehaviour
 				if(colliders[i].gameObject.GetComponent<Enemy>()){
 					Enemy enemy = colliders[i].gameObject.GetComponent<Enemy>();
 					if(enemy.State != Constants.EnemyState.kEnemyDead) {
-						int value = damageValue;
-						enemy.ApplyDamage(value);
+						enemy.ApplyDamage(damageValue);
 						isAttacking = true;
 					}
 				}

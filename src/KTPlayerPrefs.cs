@@ -56,14 +56,10 @@ public static class KTPlayerPrefs
 	/// are no longer found.
 	/// </summary>
 	private static string GetKey(string key){
-		string keyVal = string.Empty;
-		keyVal = string.Empty + key.GetHashCode() + key;
-		return keyVal;
+		return string.Empty + key.GetHashCode() + key;
 	}
 	
 	private static string GetValue(int val){
-		string valS = string.Empty;
-		valS = string.Empty + val.GetHashCode() +"$" + val;
-		return valS;
+		return string.Empty + val.GetHashCode() +"$" + val;
 	}
 }
